@@ -9,6 +9,7 @@ using System.Windows;
 
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
+using AniViewer;
 
 namespace lightani
 {

@@ -29,18 +29,6 @@ namespace AniViewer
         }
     }
 
-    class Scenario
-    {
-        public string name { get; set; }
-        public string decription { get; set; }
-        public int priority { get; set; }
-
-        public Scenario()
-        {
-
-        }
-    }
-
     public partial class Form1 : Form
     {
         private Dictionary<int, Led> l_ledSet = new Dictionary<int, Led>();

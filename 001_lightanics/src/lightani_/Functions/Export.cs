@@ -4,6 +4,7 @@ using System.Linq;
 using System.IO;
 using System.Windows.Forms;
 using System.Windows;
+using AniViewer;
 
 namespace lightani
 {

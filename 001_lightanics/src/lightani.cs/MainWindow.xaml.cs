@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using AniViewer;
+using lightani.Properties;
+
+namespace lightani
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        // defaults from the options
+        public int ledHeight = Settings.Default.ledH;
+        public int ledWidth = Settings.Default.ledW;
+        public Brush ledColor;
+        public string defaultCycleTime = Convert.ToString(Settings.Default.cycleTime);
+
+        // the project, as LoadProject gives it and Export takes it
+        Dictionary<int, Led> ledSet = new Dictionary<int, Led>();
+        Dictionary<int, Scenario> scenSet = new Dictionary<int, Scenario>();
+        public Dictionary<int, string> scenChans = new Dictionary<int, string>();
+        Dictionary<int, List<int>> scenActs = new Dictionary<int, List<int>>();
+        public Dictionary<string, int> chanCT = new Dictionary<string, int>();
+        public Dictionary<string, int> chanWT = new Dictionary<string, int>();
+        public Dictionary<string, List<int>> chanSet = new Dictionary<string, List<int>>();
+        int[] ledCount = new int[2];
+        List<string> ocuPos = new List<string>();
+        int scenNumber = 0;
+        public int noGroups = 1;
+        public Dictionary<int, Dictionary<int, SortedDictionary<double, Tuple<Color, int>>>> ledData = new Dictionary<int, Dictionary<int, SortedDictionary<double, Tuple<Color, int>>>>();
+        string fileName = null;
+        public List<string> chanList = new List<string>();
+
+        public MainWindow()
+        {
+            InitializeComponent();
+
+            string[] colors = { Settings.Default.colAVal, Settings.Default.colBVal, Settings.Default.colCVal };
+            byte[] rgb = new Functs().hexConverter2(colors[Settings.Default.colDefault]);
+            ledColor = new SolidColorBrush(Color.FromRgb(rgb[0], rgb[1], rgb[2]));
+        }
+
+        // keeps the channels saved in SetChannel
+        public void getChannelSet(List<string> channels, Dictionary<string, List<int>> chanSet)
+        {
+            chanList = channels;
+            this.chanSet = chanSet;
+        }
+
+        // opens a project, shows its LEDs in the layout grid and a tab per scenario
+        private void btnOpen_Click(object sender, RoutedEventArgs e)
+        {
+            new LoadProject().load(out ledSet, out scenSet, out scenChans, out scenActs, out chanCT, out chanWT, out chanSet,
+                out ledCount, out ocuPos, out scenNumber, out noGroups, out ledData, out fileName);
+            chanList = new List<string>(chanSet.Keys);
+
+            int columns = Settings.Default.columns;
+            int rows = Settings.Default.rows;
+            foreach (Led led in ledSet.Values)
+            {
+                columns = Math.Max(columns, led.col + 1);
+                rows = Math.Max(rows, led.row + 1);
+            }
+
+            gridLayout.Children.Clear();
+            gridLayout.ColumnDefinitions.Clear();
+            gridLayout.RowDefinitions.Clear();
+            for (int i = 0; i < columns; i++)
+                gridLayout.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(Settings.Default.gridW) });
+            for (int i = 0; i < rows; i++)
+                gridLayout.RowDefinitions.Add(new RowDefinition { Height = new GridLength(Settings.Default.gridH) });
+            foreach (Led led in ledSet.Values)
+                gridLayout.Children.Add(led.butt);
+
+            while (tabControl.Items.Count > 1)
+                tabControl.Items.RemoveAt(1);
+            foreach (int id in scenSet.Keys.OrderBy(k => k))
+                tabControl.Items.Add(new TabItem { Header = scenSet[id].name });
+        }
+
+        // writes the data and structure XML files into a chosen folder
+        private void btnExport_Click(object sender, RoutedEventArgs e)
+        {
+            new Export().exportProject(ledSet, scenChans, scenSet, scenActs, chanSet, chanCT, chanWT, ledCount, ocuPos, scenNumber, noGroups, ledData, fileName);
+        }
+
+        private void btnChannels_Click(object sender, RoutedEventArgs e)
+        {
+            SetChannel next = new SetChannel();
+            next.Owner = this;
+            next.ShowDialog();
+        }
+
+        private void btnOptions_Click(object sender, RoutedEventArgs e)
+        {
+            Options next = new Options();
+            next.Owner = this;
+            next.ShowDialog();
+        }
+    }
+}
