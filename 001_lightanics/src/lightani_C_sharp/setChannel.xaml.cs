@@ -350,9 +350,9 @@ namespace lightani
                                     {
                                         t_ledData.Add(entry2.Key, entry2.Value);
                                     }
+                                    Form.ledData[c][act].Clear();
                                     foreach (KeyValuePair<double, Tuple<Color, int>> entry2 in t_ledData)
                                     {
-                                        Form.ledData[c][act].Remove(entry2.Key);
                                         double newTime = entry2.Key / Form.chanCT[s] * Convert.ToInt32(textBox.Text);
                                         Form.ledData[c][act].Add(newTime, entry2.Value);
                                     }
