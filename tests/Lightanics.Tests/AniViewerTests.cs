@@ -127,24 +127,23 @@ namespace Lightanics.Tests
             form = open(sample);
             select(1);
 
+            // Form1's own handler has already set the colours when this one runs
             var seen = new List<string>();
+            NumericUpDown numTime = find<NumericUpDown>("numTime");
+            numTime.ValueChanged += (s, e) => seen.Add(numTime.Value + " " + argb(1, "led0").ToString("X8") + " " + argb(1, "led2").ToString("X8"));
             find<Button>("btnPlay").PerformClick();
             Assert.False(find<Button>("btnPlay").Enabled);
             Stopwatch watch = Stopwatch.StartNew();
-            string last = time();
             while (!find<Button>("btnPlay").Enabled && watch.ElapsedMilliseconds < 10000)
             {
                 Application.DoEvents();
                 Thread.Sleep(1);
-                if (time() != last)
-                {
-                    last = time();
-                    seen.Add(last + " " + argb(1, "led0").ToString("X8") + " " + argb(1, "led2").ToString("X8"));
-                }
             }
 
-            // channel chA: cycle time 20, last keyframe at 40
-            Assert.Equal(new[] { "20 FF000000 FF00FF00", "40 FFFFFF00 40FF00FF", "0 FFFF0000 FF00FF00" }, seen);
+            // channel chA: cycle time 20 (ms between steps), last keyframe at 40
+            Assert.Equal(new[] { "20 FF000000 FF00FF00", "40 FFFFFF00 40FF00FF", "60 FFFFFF00 40FF00FF", "0 FFFF0000 FF00FF00" }, seen);
+            Assert.True(watch.ElapsedMilliseconds >= 60);
+            Assert.Equal("0", time());
             Assert.True(find<Button>("btnPlay").Enabled);
             Assert.True(find<TabControl>("tabControl1").Enabled);
         }
