@@ -39,7 +39,7 @@ namespace lightani
             {
                 if (str[i] != '#')
                 {
-                    switch (str[i])
+                    switch (char.ToUpper(str[i]))
                     {
                         case 'A':
                             x[i] = 10;

@@ -55,8 +55,13 @@ namespace lightani
         // opens a project, shows its LEDs in the layout grid and a tab per scenario
         private void btnOpen_Click(object sender, RoutedEventArgs e)
         {
-            new LoadProject().load(out ledSet, out scenSet, out scenChans, out scenActs, out chanCT, out chanWT, out chanSet,
-                out ledCount, out ocuPos, out scenNumber, out noGroups, out ledData, out fileName);
+            new LoadProject().load(out var l_ledSet, out var l_scenSet, out var l_scenChans, out var l_scenActs, out var l_chanCT, out var l_chanWT,
+                out var l_chanSet, out var l_ledCount, out var l_ocuPos, out var l_scenNumber, out var l_noGroups, out var l_ledData, out var l_fileName);
+            if (l_fileName == null)
+                return;
+            ledSet = l_ledSet; scenSet = l_scenSet; scenChans = l_scenChans; scenActs = l_scenActs; chanCT = l_chanCT; chanWT = l_chanWT;
+            chanSet = l_chanSet; ledCount = l_ledCount; ocuPos = l_ocuPos; scenNumber = l_scenNumber; noGroups = l_noGroups; ledData = l_ledData;
+            fileName = l_fileName;
             chanList = new List<string>(chanSet.Keys);
 
             int columns = Settings.Default.columns;
