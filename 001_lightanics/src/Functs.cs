@@ -34,6 +34,7 @@ namespace lightani
 
             byte[] y = new byte[3];
             int count = 0;
+            str = str.TrimStart('#');
 
             for (int i = 0; i < str.Length; i++)
             {

@@ -76,9 +76,9 @@ namespace lightani
             {
                 fileName = loadFileDialog.FileName;
 
-                xmlFileName = Path.GetFileName(Regex.Replace(loadFileDialog.FileName, ".ltn", ".xml"));
-                ledDataFile = Path.GetFileName(Regex.Replace(loadFileDialog.FileName, ".ltn", "_data.xml"));
-                ocupationFile = Path.GetFileName(Regex.Replace(loadFileDialog.FileName, ".ltn", "_pos.xml"));
+                xmlFileName = Path.GetFileNameWithoutExtension(loadFileDialog.FileName) + ".xml";
+                ledDataFile = Path.GetFileNameWithoutExtension(loadFileDialog.FileName) + "_data.xml";
+                ocupationFile = Path.GetFileNameWithoutExtension(loadFileDialog.FileName) + "_pos.xml";
 
                 if (File.Exists(xmlFileName))
                 {

@@ -32,6 +32,11 @@ namespace lightani {
                 channels.Add("None");
             }
 
+            // selections kept by the main window
+            foreach (KeyValuePair<string, List<int>> kvp in Form.chanSet)
+                foreach (int act in kvp.Value)
+                    chanSet[act] = kvp.Key;
+
             for (int a = 0; a < Form.noGroups; a++) {
 
                 RowDefinition gridRow1 = new RowDefinition();
@@ -52,7 +57,7 @@ namespace lightani {
                 CBox.ItemsSource = channels;
                 CBox.HorizontalContentAlignment = HorizontalAlignment.Center;
                 CBox.VerticalContentAlignment = VerticalAlignment.Center;
-                if (z == false && chanSet.Count > a)
+                if (z == false && chanSet.ContainsKey(a))
                     CBox.SelectedItem = chanSet[a];
                 else {
                     CBox.SelectedItem = channels[0];
@@ -85,7 +90,7 @@ namespace lightani {
             TextBox txt = sender as TextBox;
 
             if (txt.Text != "") {
-                if (Convert.ToInt32(txt.Text) > 255)
+                if (!int.TryParse(txt.Text, out int number) || number > 255)
                     txt.Text = "255";
                 if (Convert.ToInt32(txt.Text) < 1)
                     txt.Text = "1";

@@ -150,7 +150,7 @@ namespace lightani
             TextBox tb = sender as TextBox;
             if (tb.Text != "" && tb.Text != "")
             {
-                if (Convert.ToInt32(tb.Text) > 255)
+                if (!int.TryParse(tb.Text, out int number) || number > 255)
                 {
                     tb.Text = "255";
                 }
@@ -167,7 +167,7 @@ namespace lightani
             TextBox tb = sender as TextBox;
             if (tb.Text != "")
             {
-                if (tb.Text != "" && Convert.ToInt32(tb.Text) < 0)
+                if (!int.TryParse(tb.Text, out int number) || number < 0)
                 {
                     tb.Text = "0";
                 }
@@ -202,8 +202,8 @@ namespace lightani
             {
                 channels.Add(name);
                 chanSet.Add(name, new List<int>());
-                Form.chanCT.Add(name, Properties.Settings.Default.cycleTime);
-                Form.chanWT.Add(name, 0);
+                Form.chanCT[name] = Properties.Settings.Default.cycleTime;
+                Form.chanWT[name] = 0;
                 noChan++;
             }
         }
@@ -331,6 +331,11 @@ namespace lightani
             int[] maxim = { 0, 0 };
             if ((String)cboxChannel.SelectedItem != "None" && cboxChannel.SelectedItem != null)
             {
+                if (textBox.Text == "")
+                {
+                    MessageBox.Show("Please set the Cycle time");
+                    return;
+                }
                 // channel already has a cycle time
                 if (Form.chanCT.ContainsKey((String)cboxChannel.SelectedItem))
                 {
@@ -371,7 +376,7 @@ namespace lightani
                 Form.chanCT.Add((String)cboxChannel.SelectedItem, Convert.ToInt32(textBox.Text));
 
                 // changes the time slider
-                if (Form.tabControl.SelectedIndex > 0 && Form.chanCT.ContainsKey(Form.scenChans[Form.tabControl.SelectedIndex - 1]))
+                if (Form.tabControl.SelectedIndex > 0 && Form.scenChans[Form.tabControl.SelectedIndex - 1] == (String)cboxChannel.SelectedItem)
                 {
                     Form.sldTime.Maximum = maxim[0];
                     Form.sldTime.TickFrequency = Form.chanCT[Form.scenChans[Form.tabControl.SelectedIndex - 1]];

@@ -73,7 +73,7 @@ namespace lightani
                                                 }
                                             }
                                         }
-                                        line5 = line5.Remove(line5.Length - 1);
+                                        line5 = line5.TrimEnd(';');
                                         line5 += "</value>";
                                         sw.WriteLine(line5);
                                         sw.WriteLine(lineEnd);
@@ -104,7 +104,7 @@ namespace lightani
                                             dataLength[i]++;
                                         }
 
-                                        line5 = line5.Remove(line5.Length - 1);
+                                        line5 = line5.TrimEnd(';');
                                         line5 += "</value>";
                                         sw.WriteLine(line5);
                                         sw.WriteLine(lineEnd);
@@ -140,7 +140,7 @@ namespace lightani
                                                 }
                                             }
                                         }
-                                        line5 = line5.Remove(line5.Length - 1);
+                                        line5 = line5.TrimEnd(';');
                                         line5 += "</value>";
                                         sw.WriteLine(line5);
                                         sw.WriteLine(lineEnd);
@@ -162,7 +162,7 @@ namespace lightani
                                                 dataLength[i]++;
                                         }
 
-                                        line5 = line5.Remove(line5.Length - 1);
+                                        line5 = line5.TrimEnd(';');
                                         line5 += "</value>";
                                         sw.WriteLine(line5);
                                         sw.WriteLine(lineEnd);
@@ -239,7 +239,7 @@ namespace lightani
                                             tmp = 0;
                                         }
 
-                                        line5 = line5.Remove(line5.Length - 1);
+                                        line5 = line5.TrimEnd(';');
                                         line5 += "</value>";
                                         sw.WriteLine(line5);
                                         sw.WriteLine(lineEnd);
@@ -275,7 +275,7 @@ namespace lightani
                                             line5 += Convert.ToString(kvp.priority) + ";";
                                             dataLength[i]++;
                                         }
-                                        line5 = line5.Remove(line5.Length - 1);
+                                        line5 = line5.TrimEnd(';');
                                         line5 += "</value>";
                                         sw.WriteLine(line5);
                                         sw.WriteLine(lineEnd);
@@ -321,7 +321,7 @@ namespace lightani
                                                 }
                                             }
                                         }
-                                        line5 = line5.Remove(line5.Length - 1);
+                                        line5 = line5.TrimEnd(';');
                                         line5 += "</value>";
                                         sw.WriteLine(line5);
                                         sw.WriteLine(lineEnd);
@@ -363,7 +363,7 @@ namespace lightani
                                         }
                                             }
                                         
-                                        line5 = line5.Remove(line5.Length - 1);
+                                        line5 = line5.TrimEnd(';');
                                         line5 += "</value>";
                                         sw.WriteLine(line5);
                                         sw.WriteLine(lineEnd);
@@ -414,7 +414,7 @@ namespace lightani
                                                 }
                                             }
                                         }
-                                        line5 = line5.Remove(line5.Length - 1);
+                                        line5 = line5.TrimEnd(';');
                                         line5 += "</value>";
                                         sw.WriteLine(line5);
                                         sw.WriteLine(lineEnd);
@@ -436,7 +436,7 @@ namespace lightani
                                             dataLength[i]++;
                                         }
 
-                                        line5 = line5.Remove(line5.Length - 1);
+                                        line5 = line5.TrimEnd(';');
                                         line5 += "</value>";
                                         sw.WriteLine(line5);
                                         sw.WriteLine(lineEnd);
@@ -447,8 +447,8 @@ namespace lightani
                             }
                         }
                         string[] line = new string[23];
-                        line[0] = "<?xml version=\"1.0\" encoding=\"ISO - 8859 - 1\"?>";
-                        line[1] = "<!DOCTYPE sitem SYSTEM \"./ sitem.dtd\">";
+                        line[0] = "<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?>";
+                        line[1] = "<!DOCTYPE sitem SYSTEM \"./sitem.dtd\">";
                         line[2] = "";
                         line[3] = "<sitem>";
                         line[4] = "";
@@ -514,7 +514,7 @@ namespace lightani
                                     line[2] = "<!-- structure/GRADIENT_AR.xml DOORS-ID  -->";
                                     line[4] = "<titel>GRADIENT_AR</titel>";
                                     line[6] = "<comment>Gradient to reach target value (SysIS_462)</comment>";
-                                    line[9] = "<datatype TYPE=\"u8\" ARRAYSIZE=\"" + dataLength[i] + "\"/>";
+                                    line[9] = "<datatype TYPE=\"u16\" ARRAYSIZE=\"" + dataLength[i] + "\"/>";
                                     line[10] = "<max>65535</max>";
                                     line[11] = "<min>0</min>";
                                     line[13] = "<metricunit>Array</metricunit>";
@@ -530,7 +530,7 @@ namespace lightani
                                 {
                                     line[2] = "<!-- structure/NUMBER_OF_ACT_PER_CHANNEL_AR.xml DOORS-ID  -->";
                                     line[4] = "<titel>NUMBER_OF_ACT_PER_CHANNEL_AR</titel>";
-                                    line[6] = "<comment>How many actuators belongs to each channel (SysIS_205)</</comment>";
+                                    line[6] = "<comment>How many actuators belongs to each channel (SysIS_205)</comment>";
                                     line[9] = "<datatype TYPE=\"u8\" ARRAYSIZE=\"" + dataLength[i] + "\"/>";
                                     line[10] = "<max>255</max>";
                                     line[11] = "<min>0</min>";
@@ -581,7 +581,7 @@ namespace lightani
                                     line[2] = "<!-- structure/NUMBER_OF_EVENT_AR.xml DOORS-ID  -->";
                                     line[4] = "<titel>NUMBER_OF_EVENT_AR</titel>";
                                     line[6] = "<comment>Number of events for each animation (SysIS_458)</comment>";
-                                    line[9] = "<datatype TYPE=\"u8\" ARRAYSIZE=\"" + dataLength[i] + "\"/>";
+                                    line[9] = "<datatype TYPE=\"u16\" ARRAYSIZE=\"" + dataLength[i] + "\"/>";
                                     line[10] = "<max>65535</max>";
                                     line[11] = "<min>0</min>";
                                     line[13] = "<metricunit>Array</metricunit>";
@@ -701,7 +701,7 @@ namespace lightani
         string folderData = "";
         string folderStructur = "";
         string line1 = "<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?>";
-        string line2 = "< !DOCTYPE ditem SYSTEM \"./ditem.dtd\">";
+        string line2 = "<!DOCTYPE ditem SYSTEM \"./ditem.dtd\">";
         string line3 = "";
         string line4 = "<ditem>";
         string line5 = "<value TYPE=\"dec\">";

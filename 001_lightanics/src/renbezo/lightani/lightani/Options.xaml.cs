@@ -52,7 +52,7 @@ namespace lightani
                 return;  //terminate current method
             }
             //Check if the max value is kept
-            if (Convert.ToInt32(tboxColumns.Text) < 1 || Convert.ToInt32(tboxColumns.Text) > maxNumberOfRowsNCols)
+            if (toInt(tboxColumns.Text) < 1 || toInt(tboxColumns.Text) > maxNumberOfRowsNCols)
             {
                 MessageBox.Show("Please set the correct value for number of Columns (max " + maxNumberOfRowsNCols + ")");
                 return;  //terminate current method
@@ -64,7 +64,7 @@ namespace lightani
                 return;  //terminate current method
             }
             //Check if the max value is kept
-            if (Convert.ToInt32(tboxRows.Text) < 1 || Convert.ToInt32(tboxRows.Text) > maxNumberOfRowsNCols)
+            if (toInt(tboxRows.Text) < 1 || toInt(tboxRows.Text) > maxNumberOfRowsNCols)
             {
                 MessageBox.Show("Please set the correct value for number of Rows (max " + maxNumberOfRowsNCols + ")");
                 return;  //terminate current method
@@ -76,7 +76,7 @@ namespace lightani
                 return;  //terminate current method
             }
             //Check if the max value is kept
-            if (Convert.ToInt32(tboxLedHeight.Text) < 1 || Convert.ToInt32(tboxLedHeight.Text) > maxLedSize)
+            if (toInt(tboxLedHeight.Text) < 1 || toInt(tboxLedHeight.Text) > maxLedSize)
             {
                 MessageBox.Show("Please set the correct value for LED height (max " + maxLedSize + ")");
                 return;  //terminate current method
@@ -88,7 +88,7 @@ namespace lightani
                 return;  //terminate current method
             }
             //Check if the max value is kept
-            if (Convert.ToInt32(tboxLedWidth.Text) < 1 || Convert.ToInt32(tboxLedWidth.Text) > maxLedSize)
+            if (toInt(tboxLedWidth.Text) < 1 || toInt(tboxLedWidth.Text) > maxLedSize)
             {
                 MessageBox.Show("Please set the correct value for LED width (max " + maxLedSize + ")");
                 return;  //terminate current method
@@ -100,12 +100,12 @@ namespace lightani
                 return;  //terminate current method
             }
             //Check if the max value is kept and greater than LED size
-            if (Convert.ToInt32(tboxGridHeight.Text) < Convert.ToInt32(tboxLedHeight.Text)+10)
+            if (toInt(tboxGridHeight.Text) < toInt(tboxLedHeight.Text)+10)
             {
                 MessageBox.Show("Grid height must be at least +10 LED height");
                 return;  //terminate current method
             }
-            if (Convert.ToInt32(tboxGridHeight.Text) < 1 || Convert.ToInt32(tboxGridHeight.Text) > maxGridSize)
+            if (toInt(tboxGridHeight.Text) < 1 || toInt(tboxGridHeight.Text) > maxGridSize)
             {
                 MessageBox.Show("Please set the correct value for Grid height (max " + maxGridSize + ")");
                 return;  //terminate current method
@@ -117,12 +117,12 @@ namespace lightani
                 return;  //terminate current method
             }
             //Check if the max value is kept and greater than LED size
-            if (Convert.ToInt32(tboxGridWidth.Text) < Convert.ToInt32(tboxLedWidth.Text) + 10)
+            if (toInt(tboxGridWidth.Text) < toInt(tboxLedWidth.Text) + 10)
             {
                 MessageBox.Show("Grid width must be at least +10 LED width");
                 return;  //terminate current method
             }
-            if (Convert.ToInt32(tboxGridWidth.Text) < 1 || Convert.ToInt32(tboxGridWidth.Text) > maxGridSize)
+            if (toInt(tboxGridWidth.Text) < 1 || toInt(tboxGridWidth.Text) > maxGridSize)
             {
                 MessageBox.Show("Please set the correct value for Grid width (max " + maxGridSize + ")");
                 return;  //terminate current method
@@ -199,7 +199,7 @@ namespace lightani
                 MessageBox.Show("Please set the Scenario priority"); //if yes, showcase message
                 return;  //terminate current method
             }
-            if (Convert.ToInt32(tboxScenarioPriority.Text) > 255 || Convert.ToInt32(tboxScenarioPriority.Text) < 0)
+            if (toInt(tboxScenarioPriority.Text) > 255 || toInt(tboxScenarioPriority.Text) < 0)
             {
                 MessageBox.Show("Scenario priority is not withing its range (0-255)");
                 return;
@@ -210,7 +210,7 @@ namespace lightani
                 MessageBox.Show("Please set the Cycle time"); //if yes, showcase message
                 return;  //terminate current method
             }
-            if (Convert.ToInt32(tboxCycleTime.Text) > 255 || Convert.ToInt32(tboxCycleTime.Text) < 1)
+            if (toInt(tboxCycleTime.Text) > 255 || toInt(tboxCycleTime.Text) < 1)
             {
                 MessageBox.Show("Cycle time is not withing its range (1-255)");
                 return;
@@ -221,7 +221,7 @@ namespace lightani
                 MessageBox.Show("Please set the Gradient"); //if yes, showcase message
                 return;  //terminate current method
             }
-            if (Convert.ToInt32(tboxGradient.Text) > 65535 || Convert.ToInt32(tboxGradient.Text) < 0)
+            if (toInt(tboxGradient.Text) > 65535 || toInt(tboxGradient.Text) < 0)
             {
                 MessageBox.Show("Gradient is not withing its range (0-65535)");
                 return;
@@ -232,7 +232,7 @@ namespace lightani
                 MessageBox.Show("Please set the Intensity"); //if yes, showcase message
                 return;  //terminate current method
             }
-            if (Convert.ToInt32(tboxIntensity.Text) > maxLedSize || Convert.ToInt32(tboxIntensity.Text) < 0)
+            if (toInt(tboxIntensity.Text) > maxLedSize || toInt(tboxIntensity.Text) < 0)
             {
                 MessageBox.Show("Intensity is not withing its range (0-100)");
                 return;
@@ -240,6 +240,13 @@ namespace lightani
 
             //Save the set of values
             save();
+        }
+
+        //Value of a numeric field; text that is no int is out of every range
+        int toInt(string text)
+        {
+            int value;
+            return int.TryParse(text, out value) ? value : int.MaxValue;
         }
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
