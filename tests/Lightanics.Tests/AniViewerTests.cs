@@ -114,11 +114,19 @@ namespace Lightanics.Tests
                 Assert.Equal(new TableLayoutPanelCellPosition(layout[i].Item1, layout[i].Item2), grid(0).GetCellPosition(led));
                 Assert.Equal(layout[i].Item3, (uint)led.BackColor.ToArgb());
             }
-            // Blink: actuators 0 (led0, led1) and 1 (led2, led3); Wave: actuators 1 and 2 (led4, led5)
+            // Blink: actuators 0 (led0, led1) and 1 (led2, led3 inverted); Wave: actuators 1 and 2 (led4, led5)
             Assert.Equal(new[] { "led0", "led1", "led2", "led3" }, grid(1).Controls.Cast<Control>().Select(c => c.Name).OrderBy(n => n));
-            Assert.Equal(new[] { 0xFFFF0000u, 0xFFFF0000u, 0xFF00FF00u, 0xFF00FF00u }, new[] { "led0", "led1", "led2", "led3" }.Select(n => argb(1, n)));
+            Assert.Equal(new[] { 0xFFFF0000u, 0xFFFF0000u, 0xFF00FF00u, 0x0000FF00u }, new[] { "led0", "led1", "led2", "led3" }.Select(n => argb(1, n)));
             Assert.Equal(new[] { "led2", "led3", "led4", "led5" }, grid(2).Controls.Cast<Control>().Select(c => c.Name).OrderBy(n => n));
-            Assert.Equal(new[] { 0xFF00FF00u, 0xFF00FF00u, 0xFF0000FFu, 0xFF0000FFu }, new[] { "led2", "led3", "led4", "led5" }.Select(n => argb(2, n)));
+            Assert.Equal(new[] { 0xFF00FF00u, 0x0000FF00u, 0xFF0000FFu, 0xFF0000FFu }, new[] { "led2", "led3", "led4", "led5" }.Select(n => argb(2, n)));
+
+            // an upper-case extension, opened from the directory it is unzipped into
+            string upper = Path.Combine(Path.GetTempPath(), "demo.LTN");
+            File.Copy(sample, upper, true);
+            Dispose();
+            form = open(upper);
+            Assert.Equal(3, find<TabControl>("tabControl1").TabCount);
+            Assert.True(File.Exists(upper));
         }
 
         [Fact]

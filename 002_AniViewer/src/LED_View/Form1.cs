@@ -72,9 +72,9 @@ namespace AniViewer
                     return;
 
                 fileName = dlg.FileName;
-                string name_main = Path.GetFileName(System.Text.RegularExpressions.Regex.Replace(fileName, ".ltn", ".xml"));
-                string name_data = Path.GetFileName(System.Text.RegularExpressions.Regex.Replace(fileName, ".ltn", "_data.xml"));
-                string name_pos = Path.GetFileName(System.Text.RegularExpressions.Regex.Replace(fileName, ".ltn", "_pos.xml"));
+                string name_main = Path.GetFileNameWithoutExtension(fileName) + ".xml";
+                string name_data = Path.GetFileNameWithoutExtension(fileName) + "_data.xml";
+                string name_pos = Path.GetFileNameWithoutExtension(fileName) + "_pos.xml";
 
                 if (File.Exists(name_main))
                     File.Delete(name_main);
@@ -376,8 +376,8 @@ namespace AniViewer
             }
             
             tablePanel.Size = new System.Drawing.Size(774, 391);
-            for (int i = 0; i < maxx; i++) tablePanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, size));
-            for (int i = 0; i < maxy; i++) tablePanel.RowStyles.Add(new RowStyle(SizeType.Absolute, size));
+            for (int i = 0; i < rowNum; i++) tablePanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, size));
+            for (int i = 0; i < colNum; i++) tablePanel.RowStyles.Add(new RowStyle(SizeType.Absolute, size));
 
             layout.Controls.Add(tablePanel);
 
@@ -429,8 +429,8 @@ namespace AniViewer
                     tlp.Padding = new Padding(hor, 0, 0, 0);
                 }
 
-                for (int i = 0; i < maxx; i++) tlp.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, size));
-                for (int i = 0; i < maxy; i++) tlp.RowStyles.Add(new RowStyle(SizeType.Absolute, size));
+                for (int i = 0; i < rowNum; i++) tlp.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, size));
+                for (int i = 0; i < colNum; i++) tlp.RowStyles.Add(new RowStyle(SizeType.Absolute, size));
 
 
                 
@@ -452,7 +452,8 @@ namespace AniViewer
                                 led.Width = size - 5;
                                 led.Name = l_ledSet[i].butt.Name;
                                 led.FlatStyle = FlatStyle.Flat;
-                                led.BackColor = l_ledData[pair.Key][act][0].Item1;
+                                Color col = l_ledData[pair.Key][act][0].Item1;
+                                led.BackColor = l_ledSet[i].inverted ? Color.FromArgb(255 - col.A, col) : col;
                                 TableLayoutPanel ctrl = (TableLayoutPanel)this.Controls.Find("scen" + pair.Key, true)[0];
                                 ctrl.Controls.Add(led, l_ledSet[i].col - minx, l_ledSet[i].row - miny);
                             }
