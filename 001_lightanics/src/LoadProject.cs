@@ -8,7 +8,6 @@ using System;
 using System.Windows;
 
 using System.Windows.Forms;
-using System.Text.RegularExpressions;
 using AniViewer;
 
 namespace lightani

@@ -245,8 +245,7 @@ namespace lightani
         //Value of a numeric field; text that is no int is out of every range
         int toInt(string text)
         {
-            int value;
-            return int.TryParse(text, out value) ? value : int.MaxValue;
+            return int.TryParse(text, out int value) ? value : int.MaxValue;
         }
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
