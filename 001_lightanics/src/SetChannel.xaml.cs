@@ -11,7 +11,7 @@ using System.Windows.Controls;
 namespace lightani
 {
     /// <summary>
-    /// Interaction logic for setChannel.xaml
+    /// Interaction logic for SetChannel.xaml
     /// </summary>
     public partial class SetChannel : Window
     {
