@@ -24,10 +24,10 @@ namespace lightani {
         }
 
         public void startUp() {
-            bool z = true;
+            bool noChannels = true;
             if (Form.chanList.Count > 0) {
                 channels = Form.chanList;
-                z = false;
+                noChannels = false;
             } else {
                 channels.Add("None");
             }
@@ -39,10 +39,10 @@ namespace lightani {
 
             for (int a = 0; a < Form.noGroups; a++) {
 
-                RowDefinition gridRow1 = new RowDefinition();
-                gridRow1.MinHeight = 30;
-                gridRow1.MaxHeight = 30;
-                mainGrid.RowDefinitions.Add(gridRow1);
+                RowDefinition gridRow = new RowDefinition();
+                gridRow.MinHeight = 30;
+                gridRow.MaxHeight = 30;
+                mainGrid.RowDefinitions.Add(gridRow);
 
                 Label label = new Label();
                 label.Content = "actuator " + a;
@@ -57,7 +57,7 @@ namespace lightani {
                 CBox.ItemsSource = channels;
                 CBox.HorizontalContentAlignment = HorizontalAlignment.Center;
                 CBox.VerticalContentAlignment = VerticalAlignment.Center;
-                if (z == false && chanSet.ContainsKey(a))
+                if (noChannels == false && chanSet.ContainsKey(a))
                     CBox.SelectedItem = chanSet[a];
                 else {
                     CBox.SelectedItem = channels[0];

@@ -28,7 +28,7 @@ namespace lightani
         {
             return Convert.ToInt16(Regex.Replace(name, "act", ""));
         }
-        public byte[] hexConverter2(string str)
+        public byte[] hexConverterRgb(string str)
         {
             int[] x = new int[6];
 

@@ -41,7 +41,7 @@ namespace lightani
             InitializeComponent();
 
             string[] colors = { Settings.Default.colAVal, Settings.Default.colBVal, Settings.Default.colCVal };
-            byte[] rgb = new Functs().hexConverter2(colors[Settings.Default.colDefault]);
+            byte[] rgb = new Functs().hexConverterRgb(colors[Settings.Default.colDefault]);
             ledColor = new SolidColorBrush(Color.FromRgb(rgb[0], rgb[1], rgb[2]));
         }
 

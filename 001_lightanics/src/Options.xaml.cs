@@ -348,7 +348,7 @@ namespace lightani
             if (tboxColorA.Text.Count() == 6)
             {
                 //Do strings convertion + color display
-                color = fun.hexConverter2(tboxColorA.Text);
+                color = fun.hexConverterRgb(tboxColorA.Text);
                 rtgColA.Fill = new SolidColorBrush(Color.FromRgb(color[0], color[1], color[2]));
             }
         }
@@ -360,7 +360,7 @@ namespace lightani
             if (tboxColorB.Text.Count() == 6)
             {
                 //Do strings convertion + color display
-                color = fun.hexConverter2(tboxColorB.Text);
+                color = fun.hexConverterRgb(tboxColorB.Text);
                 rtgColB.Fill = new SolidColorBrush(Color.FromRgb(color[0], color[1], color[2]));
             }
         }
@@ -372,7 +372,7 @@ namespace lightani
             if (tboxColorC.Text.Count() == 6)
             {
                 //Do strings convertion + color display
-                color = fun.hexConverter2(tboxColorC.Text);
+                color = fun.hexConverterRgb(tboxColorC.Text);
                 rtgColC.Fill = new SolidColorBrush(Color.FromRgb(color[0], color[1], color[2]));
             }
         }

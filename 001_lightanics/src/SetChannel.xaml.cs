@@ -162,7 +162,7 @@ namespace lightani
         }
 
         // checks wait time textbox - not negative
-        private void textChanged2(object sender, TextChangedEventArgs e)
+        private void waitTimeChanged(object sender, TextChangedEventArgs e)
         {
             TextBox tb = sender as TextBox;
             if (tb.Text != "")

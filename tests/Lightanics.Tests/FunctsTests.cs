@@ -11,9 +11,9 @@ namespace Lightanics.Tests
             Functs fun = new Functs();
 
             Assert.Equal(new byte[] { 0x80, 0xFF, 0x00, 0x3C }, fun.hexConverter("#80FF003C"));
-            Assert.Equal(new byte[] { 0xFF, 0x00, 0x3C }, fun.hexConverter2("FF003C"));
-            Assert.Equal(new byte[] { 0xFF, 0x00, 0x3C }, fun.hexConverter2("ff003c"));
-            Assert.Equal(new byte[] { 0xFF, 0x00, 0x3C }, fun.hexConverter2("#FF003C"));
+            Assert.Equal(new byte[] { 0xFF, 0x00, 0x3C }, fun.hexConverterRgb("FF003C"));
+            Assert.Equal(new byte[] { 0xFF, 0x00, 0x3C }, fun.hexConverterRgb("ff003c"));
+            Assert.Equal(new byte[] { 0xFF, 0x00, 0x3C }, fun.hexConverterRgb("#FF003C"));
             Assert.True(fun.isTextNumber("12.5"));
             Assert.False(fun.isTextNumber("1a"));
             Assert.True(fun.isTextHex("0aF9"));

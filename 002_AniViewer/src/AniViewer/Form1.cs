@@ -327,39 +327,39 @@ namespace AniViewer
             int[] cr = new int[2];
             foreach (String pos in l_ocuPos)
             {
-                int x = Convert.ToInt32(pos[0] - '0') * 10 + Convert.ToInt32(pos[1] - '0');
-                int y = Convert.ToInt32(pos[2] - '0') * 10 + Convert.ToInt32(pos[3] - '0');
-                int s = y * x;
+                int y = Convert.ToInt32(pos[0] - '0') * 10 + Convert.ToInt32(pos[1] - '0');
+                int x = Convert.ToInt32(pos[2] - '0') * 10 + Convert.ToInt32(pos[3] - '0');
+                int s = x * y;
 
                 if (s  < min)
                 {
                     min = s;
-                    cr[0] = y;
-                    cr[1] = x;
+                    cr[0] = x;
+                    cr[1] = y;
                 }
 
-                if (x > maxy)
-                    maxy = x;
-                if (x < miny)
-                    miny = x;
-                if (y > maxx)
-                    maxx = y;
-                if (y < minx)
-                    minx = y;
+                if (y > maxy)
+                    maxy = y;
+                if (y < miny)
+                    miny = y;
+                if (x > maxx)
+                    maxx = x;
+                if (x < minx)
+                    minx = x;
             }
                
-            rowNum = maxx - minx + 1;
-            colNum = maxy - miny + 1;
+            colNum = maxx - minx + 1;
+            rowNum = maxy - miny + 1;
             TableLayoutPanel tablePanel = new TableLayoutPanel();
 
-            tablePanel.ColumnCount = rowNum;
-            tablePanel.RowCount = colNum;
+            tablePanel.ColumnCount = colNum;
+            tablePanel.RowCount = rowNum;
             tablePanel.AutoSize = true;
             
             
             
-            buttonWidth = (int)(Math.Round((double)(this.maxX / rowNum)) - 1);
-            buttonHeight = (int)(Math.Round((double)(this.maxY/ colNum)) - 1);
+            buttonWidth = (int)(Math.Round((double)(this.maxX / colNum)) - 1);
+            buttonHeight = (int)(Math.Round((double)(this.maxY/ rowNum)) - 1);
             if (buttonWidth <= buttonHeight)
             {
                 tablePanel.Anchor = AnchorStyles.Top;
@@ -376,8 +376,8 @@ namespace AniViewer
             }
             
             tablePanel.Size = new System.Drawing.Size(774, 391);
-            for (int i = 0; i < rowNum; i++) tablePanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, size));
-            for (int i = 0; i < colNum; i++) tablePanel.RowStyles.Add(new RowStyle(SizeType.Absolute, size));
+            for (int i = 0; i < colNum; i++) tablePanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, size));
+            for (int i = 0; i < rowNum; i++) tablePanel.RowStyles.Add(new RowStyle(SizeType.Absolute, size));
 
             layout.Controls.Add(tablePanel);
 
@@ -407,13 +407,13 @@ namespace AniViewer
 
                 TableLayoutPanel tlp = new TableLayoutPanel();
                 tlp.Size = new System.Drawing.Size(774, 391);
-                tlp.ColumnCount = rowNum;
-                tlp.RowCount = colNum;
+                tlp.ColumnCount = colNum;
+                tlp.RowCount = rowNum;
                 tlp.AutoSize = true;
                 tlp.Name = "scen" + scen;
 
-                buttonWidth = (int)(Math.Round((double)(this.maxX / rowNum)) - 1);
-                buttonHeight = (int)(Math.Round((double)(this.maxY / colNum)) - 1);
+                buttonWidth = (int)(Math.Round((double)(this.maxX / colNum)) - 1);
+                buttonHeight = (int)(Math.Round((double)(this.maxY / rowNum)) - 1);
                 if (buttonWidth <= buttonHeight)
                 {
                     tlp.Anchor = AnchorStyles.Top;
@@ -429,8 +429,8 @@ namespace AniViewer
                     tlp.Padding = new Padding(hor, 0, 0, 0);
                 }
 
-                for (int i = 0; i < rowNum; i++) tlp.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, size));
-                for (int i = 0; i < colNum; i++) tlp.RowStyles.Add(new RowStyle(SizeType.Absolute, size));
+                for (int i = 0; i < colNum; i++) tlp.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, size));
+                for (int i = 0; i < rowNum; i++) tlp.RowStyles.Add(new RowStyle(SizeType.Absolute, size));
 
 
                 
