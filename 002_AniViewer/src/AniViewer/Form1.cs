@@ -58,7 +58,6 @@ namespace AniViewer
             int i_led_id;
             string s_ch_id;
             int i_ct, i_wt;
-            string s_act_id;
 
             OpenFileDialog dlg = new OpenFileDialog();
             dlg.InitialDirectory = "c:\\";
@@ -98,8 +97,7 @@ namespace AniViewer
                 doc.XmlResolver = null;
                 doc.Load(name_main);
 
-                XmlNodeList nodeslist = null;
-                nodeslist = doc.GetElementsByTagName("setting");
+                XmlNodeList nodeslist = doc.GetElementsByTagName("setting");
                 for (int i = 0; i < nodeslist.Count; ++i)
                 {
                     l_ledCount[0] = Convert.ToInt32(nodeslist[i].Attributes["ledCount0"].Value);
@@ -205,8 +203,7 @@ namespace AniViewer
                             }
                         }
 
-                        Tuple<List<Double>, List<Tuple<Color, int>>> res = new Tuple<List<double>, List<Tuple<Color, int>>>(new List<double>(), new List<Tuple<Color, int>>());
-                        res = stringConv(time, values, grad);
+                        Tuple<List<Double>, List<Tuple<Color, int>>> res = stringConv(time, values, grad);
                         int sc = 0;
                         foreach(double val in res.Item1)
                         {
@@ -304,9 +301,7 @@ namespace AniViewer
             }
 
 
-            Tuple<List<Double>, List<Tuple<Color, int>>> res_tu = new Tuple<List<double>, List<Tuple<Color, int>>>(tim, res);
-
-            return res_tu;
+            return new Tuple<List<double>, List<Tuple<Color, int>>>(tim, res);
         }
 
         
@@ -327,8 +322,8 @@ namespace AniViewer
             int[] cr = new int[2];
             foreach (String pos in l_ocuPos)
             {
-                int y = Convert.ToInt32(pos[0] - '0') * 10 + Convert.ToInt32(pos[1] - '0');
-                int x = Convert.ToInt32(pos[2] - '0') * 10 + Convert.ToInt32(pos[3] - '0');
+                int y = (pos[0] - '0') * 10 + pos[1] - '0';
+                int x = (pos[2] - '0') * 10 + pos[3] - '0';
                 int s = x * y;
 
                 if (s  < min)
@@ -358,8 +353,8 @@ namespace AniViewer
             
             
             
-            buttonWidth = (int)(Math.Round((double)(this.maxX / colNum)) - 1);
-            buttonHeight = (int)(Math.Round((double)(this.maxY/ rowNum)) - 1);
+            buttonWidth = this.maxX / colNum - 1;
+            buttonHeight = this.maxY / rowNum - 1;
             if (buttonWidth <= buttonHeight)
             {
                 tablePanel.Anchor = AnchorStyles.Top;
@@ -412,8 +407,8 @@ namespace AniViewer
                 tlp.AutoSize = true;
                 tlp.Name = "scen" + scen;
 
-                buttonWidth = (int)(Math.Round((double)(this.maxX / colNum)) - 1);
-                buttonHeight = (int)(Math.Round((double)(this.maxY / rowNum)) - 1);
+                buttonWidth = this.maxX / colNum - 1;
+                buttonHeight = this.maxY / rowNum - 1;
                 if (buttonWidth <= buttonHeight)
                 {
                     tlp.Anchor = AnchorStyles.Top;
