@@ -39,7 +39,7 @@ namespace lightani
                             }
                         }
                         
-                        for (int i = 0; i < 13; i++)
+                        for (int i = 0; i < dataLength.Length; i++)
                         {
                             switch (i)
                             {
@@ -315,7 +315,7 @@ namespace lightani
                                                         else
                                                         {
                                                             line5 += "0;";
-                                                            dataLength[9]++;
+                                                            dataLength[i]++;
                                                         }
                                                     }
                                                 }
@@ -470,7 +470,7 @@ namespace lightani
                         line[20] = "<doorsid></doorsid>";
                         line[21] = "</traceability>";
                         line[22] = "</sitem>";
-                    for (int i = 0; i < 13; i++)
+                    for (int i = 0; i < dataLength.Length; i++)
                     {
                         switch (i)
                         {
@@ -706,6 +706,5 @@ namespace lightani
         string line4 = "<ditem>";
         string line5 = "<value TYPE=\"dec\">";
         string lineEnd = "</ditem>";
-        private MainWindow mainW = new MainWindow();
     }
 }

@@ -14,7 +14,6 @@ namespace lightani
 {
     class LoadProject
     {
-        MainWindow mainW = new MainWindow();
         XmlDocument doc = new XmlDocument();
 
         //Output variables
@@ -52,7 +51,7 @@ namespace lightani
             String ocupationFile;
 
             int id;
-            //Tüm marka tanýmlamalarý için geçici olacak renk Objesi
+            //Tüm marka tanımlamaları için geçici olacak renk Objesi
             BrushConverter bc = new BrushConverter();
 
             //Scenario settings variables
@@ -235,9 +234,7 @@ namespace lightani
                             }
                         }
 
-                        Tuple<List<double>, List<Tuple<System.Windows.Media.Color, int>>> ledData = new Tuple<List<double>, List<Tuple<System.Windows.Media.Color, int>>>(new List<double>(), new List<Tuple<System.Windows.Media.Color, int>>());
-
-                        ledData = stringConv(time, color, grad);
+                        Tuple<List<double>, List<Tuple<System.Windows.Media.Color, int>>> ledData = stringConv(time, color, grad);
 
                         int count = 0;
 

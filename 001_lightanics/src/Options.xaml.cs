@@ -299,9 +299,9 @@ namespace lightani
             tboxGridHeight.Text = Convert.ToString(Settings.Default.gridH);
             tboxGridWidth.Text = Convert.ToString(Settings.Default.gridW);
             //Default LED colors and names
-            tboxColorA.Text = Convert.ToString(Settings.Default.colAVal);
-            tboxColorB.Text = Convert.ToString(Settings.Default.colBVal);
-            tboxColorC.Text = Convert.ToString(Settings.Default.colCVal);
+            tboxColorA.Text = Settings.Default.colAVal;
+            tboxColorB.Text = Settings.Default.colBVal;
+            tboxColorC.Text = Settings.Default.colCVal;
             tboxNameA.Text = Settings.Default.colAName;
             tboxNameB.Text = Settings.Default.colBName;
             tboxNameC.Text = Settings.Default.colCName;
@@ -344,7 +344,7 @@ namespace lightani
         private void tboxColorA_TextChanged(object sender, TextChangedEventArgs e)
         {
             //Color selector
-            byte[] color = new byte[3];
+            byte[] color;
             if (tboxColorA.Text.Count() == 6)
             {
                 //Do strings convertion + color display
@@ -356,7 +356,7 @@ namespace lightani
         private void tboxColorB_TextChanged(object sender, TextChangedEventArgs e)
         {
             //Color selector
-            byte[] color = new byte[3];
+            byte[] color;
             if (tboxColorB.Text.Count() == 6)
             {
                 //Do strings convertion + color display
@@ -368,7 +368,7 @@ namespace lightani
         private void tboxColorC_TextChanged(object sender, TextChangedEventArgs e)
         {
             //Color selector
-            byte[] color = new byte[3];
+            byte[] color;
             if (tboxColorC.Text.Count() == 6)
             {
                 //Do strings convertion + color display

@@ -101,7 +101,7 @@ namespace lightani
         // on channel chagne, sets the available actuators list
         private void setLists(string chan)
         {
-            List<int> temporary = new List<int>();
+            List<int> temporary;
             lBox.Clear();
             if (chanSet.TryGetValue(chan, out temporary))
             {
@@ -148,7 +148,7 @@ namespace lightani
         private void textChanged(object sender, TextChangedEventArgs e)
         {
             TextBox tb = sender as TextBox;
-            if (tb.Text != "" && tb.Text != "")
+            if (tb.Text != "")
             {
                 if (!int.TryParse(tb.Text, out int number) || number > 255)
                 {
@@ -264,7 +264,7 @@ namespace lightani
         // on button press moves actuator right
         private void clickRight(object sender, RoutedEventArgs e)
         {
-            List<int> temporary = new List<int>();
+            List<int> temporary;
             if (lboxLeft.SelectedItem != null)
             {
                 String selected = (String)lboxLeft.SelectedItem;
