@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using System.Windows.Media;
 using System.Windows;
 
 namespace lightani
@@ -26,7 +25,7 @@ namespace lightani
             butt.Height = mainWindowInstance.ledHeight;
             butt.Width = mainWindowInstance.ledWidth;
             butt.Margin = new Thickness(5);
-            butt.Background = (Brush)mainWindowInstance.ledColor;
+            butt.Background = mainWindowInstance.ledColor;
 
         }
     }
